@@ -308,6 +308,7 @@ namespace OldFileFinder
             if (fileSave.ShowDialog() == DialogResult.OK) { // Save File Dialog Box
                 if (fileSave.FileName != "") {
                     string filePath = fileSave.FileName.ToString();
+                    txtSaveFilePath.Text = filePath;
                     DataTable dirOutput = new DataTable();
                         
                     dirOutput = FolderActionsObj.ExportDirInfo(mainDirPath);
