@@ -37,5 +37,21 @@ namespace OldFileFinder.Tests
             Assert.Equal("0", rows[empty]["Directory Size"]);
             Assert.Equal(Directory.GetLastWriteTime(full).ToString(), rows[full]["Last Modified Date"]);
         }
+
+        [Fact]
+        public void MoveFolder_moves_each_folder_into_the_back_up_folder_under_its_own_name()
+        {
+            string baseDir = TempDir.Create();
+            string backUp = TempDir.Create();
+            string full = Path.Combine(baseDir, "full");
+            WriteFile(Path.Combine(full, "a.bin"), 10);
+            string empty = Directory.CreateDirectory(Path.Combine(baseDir, "empty")).FullName;
+
+            new FolderActions().MoveFolder(backUp, new[] { full, empty });
+
+            Assert.Empty(Directory.GetDirectories(baseDir));
+            Assert.True(File.Exists(Path.Combine(backUp, "full", "a.bin")));
+            Assert.True(Directory.Exists(Path.Combine(backUp, "empty")));
+        }
     }
 }

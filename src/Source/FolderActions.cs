@@ -13,8 +13,8 @@ namespace OldFileFinder
         {
             foreach ( string dirPath in dirCollection) {
                 try {
-                    string baseFolderName = dirPath.Substring(dirPath.LastIndexOf("\\"));
-                    string folderPath = saveToPath + baseFolderName + ("\\");
+                    string baseFolderName = dirPath.Substring(dirPath.LastIndexOf(Path.DirectorySeparatorChar));
+                    string folderPath = saveToPath + baseFolderName + (Path.DirectorySeparatorChar);
                     Directory.Move(dirPath, folderPath);
                 } catch (ArgumentNullException ex1) {
                     MessageBox.Show("Path is a null reference.");
