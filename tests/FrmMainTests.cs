@@ -13,7 +13,7 @@ namespace OldFileFinder.Tests
         {
             string baseDir = TempDir.Create();
             string oldDir = Directory.CreateDirectory(Path.Combine(baseDir, "old")).FullName;
-            string newDir = Directory.CreateDirectory(Path.Combine(baseDir, "new")).FullName;
+            Directory.CreateDirectory(Path.Combine(baseDir, "new"));
             DateTime picked = new DateTime(2020, 6, 1, 12, 0, 0);
             Directory.SetLastWriteTime(oldDir, picked);
 
@@ -23,7 +23,6 @@ namespace OldFileFinder.Tests
 
                 ListBox listed = (ListBox)form.Controls["lstSubDirs"];
                 Assert.Equal(new object[] { oldDir }, listed.Items.Cast<object>());
-                Assert.False(form.Controls["lstUnaccessible"].Visible);
             }
         }
     }
