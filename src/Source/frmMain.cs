@@ -313,6 +313,7 @@ namespace OldFileFinder
                         
                     dirOutput = FolderActionsObj.ExportDirInfo(mainDirPath);
                     Excel.ApplicationClass excelDoc = new Excel.ApplicationClass();
+                    excelDoc.DisplayAlerts = false; // The file dialog has already asked about replacing the file
                     excelDoc.Application.Workbooks.Add(Type.Missing);
                     excelDoc.Columns.ColumnWidth = 20;
 
@@ -334,7 +335,7 @@ namespace OldFileFinder
                         }
                     }
 
-                    excelDoc.ActiveWorkbook.SaveCopyAs(filePath);
+                    excelDoc.ActiveWorkbook.SaveAs(filePath, Excel.XlFileFormat.xlCSV);
                     excelDoc.ActiveWorkbook.Saved = true;//Avoiding the prompt to save changes
                     excelDoc.Quit();
                 } // Finish saving if

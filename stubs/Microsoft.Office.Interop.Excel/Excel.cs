@@ -1,6 +1,6 @@
 // Stand-in for Microsoft Excel's interop assembly: Excel, the host program behind it, can't run here.
 // It holds only the members that OldFileFinder calls; a workbook keeps the cells written to it
-// and SaveCopyAs writes them to a file as comma-separated lines, row 1 first.
+// and SaveAs writes them to a file as comma-separated lines, row 1 first: CSV is the only format it knows.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +18,7 @@ namespace Microsoft.Office.Interop.Excel
         public ApplicationClass Application { get { return this; } }
         public Workbooks Workbooks { get; private set; }
         public Workbook ActiveWorkbook { get; internal set; }
+        public bool DisplayAlerts { get; set; }
         public Range Columns { get { return ActiveWorkbook.Sheet; } }
         public Range Cells { get { return ActiveWorkbook.Sheet; } }
 
@@ -49,8 +50,11 @@ namespace Microsoft.Office.Interop.Excel
 
         public bool Saved { get; set; }
 
-        public void SaveCopyAs(object filename)
+        public void SaveAs(object Filename, object FileFormat)
         {
+            if (!XlFileFormat.xlCSV.Equals(FileFormat)) {
+                throw new NotSupportedException("This stand-in saves only comma-separated text.");
+            }
             int lastRow = Sheet.Values.Keys.Select(cell => cell.Item1).DefaultIfEmpty(0).Max();
             int lastColumn = Sheet.Values.Keys.Select(cell => cell.Item2).DefaultIfEmpty(0).Max();
             List<string> lines = new List<string>();
@@ -67,8 +71,13 @@ namespace Microsoft.Office.Interop.Excel
                 }
                 lines.Add(string.Join(",", fields));
             }
-            File.WriteAllLines(filename.ToString(), lines);
+            File.WriteAllLines(Filename.ToString(), lines);
         }
+    }
+
+    public enum XlFileFormat
+    {
+        xlCSV
     }
 
     public class Range
