@@ -37,7 +37,6 @@ namespace OldFileFinder
 
             DataRow myDataRow;
             string[] dirPaths = Directory.GetDirectories(mainDirPath);
-            DirectoryInfo baseFolderInfo = new DirectoryInfo(mainDirPath);
     
             for (int i = 0; ! (i > (dirPaths.Length - 1)); i++) {
                 myDataRow = directories.NewRow();

@@ -270,8 +270,6 @@ namespace OldFileFinder
 
         private void btnSearch_Click(System.Object sender, System.EventArgs e)
         {
-            FolderActions FolderActionsObj = new FolderActions();
-            
             lstSubDirs.Items.Clear();
             string baseFolderPath = txtDirPath.Text;
             ListDirContents(baseFolderPath);
@@ -309,9 +307,7 @@ namespace OldFileFinder
                 if (fileSave.FileName != "") {
                     string filePath = fileSave.FileName.ToString();
                     txtSaveFilePath.Text = filePath;
-                    DataTable dirOutput = new DataTable();
-                        
-                    dirOutput = FolderActionsObj.ExportDirInfo(mainDirPath);
+                    DataTable dirOutput = FolderActionsObj.ExportDirInfo(mainDirPath);
                     Excel.ApplicationClass excelDoc = new Excel.ApplicationClass();
                     excelDoc.DisplayAlerts = false; // The file dialog has already asked about replacing the file
                     excelDoc.Application.Workbooks.Add(Type.Missing);
