@@ -40,7 +40,7 @@ namespace OldFileFinder
     
             for (int i = 0; ! (i > (dirPaths.Length - 1)); i++) {
                 myDataRow = directories.NewRow();
-                myDataRow["Directory"] = dirPaths[i].ToString();
+                myDataRow["Directory"] = dirPaths[i];
                 myDataRow["Last Modified Date"] = Directory.GetLastWriteTime(dirPaths[i]).ToString();
                 DirContentSize = FilesInDir(dirPaths[i]);
                 myDataRow["Directory Size"] = DirSize(dirPaths[i]);

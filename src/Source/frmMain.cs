@@ -232,7 +232,7 @@ namespace OldFileFinder
             lstSubDirs.Items.Clear();
             lstUnaccessible.Items.Clear();
             fldSelectDir.ShowDialog();
-            string dirTreeTarget = fldSelectDir.SelectedPath.ToString();
+            string dirTreeTarget = fldSelectDir.SelectedPath;
             if (dirTreeTarget != "")
             {
                 txtDirPath.Text = dirTreeTarget;
@@ -281,7 +281,7 @@ namespace OldFileFinder
         private void btnMoveFiles_Click(System.Object sender, System.EventArgs e)
         {
             fldSaveDir.ShowDialog();
-            string saveToPath = fldSaveDir.SelectedPath.ToString();
+            string saveToPath = fldSaveDir.SelectedPath;
             if (saveToPath != "") { // Select Back up Folder
                 txtSaveToPath.Text = saveToPath;
                 DialogResult dialogResult = MessageBox.Show("Are you ready to move your files?", "Moving Files", MessageBoxButtons.YesNo);
@@ -305,7 +305,7 @@ namespace OldFileFinder
             fileSave.Filter = "csv files (*.csv)|*.csv";
             if (fileSave.ShowDialog() == DialogResult.OK) { // Save File Dialog Box
                 if (fileSave.FileName != "") {
-                    string filePath = fileSave.FileName.ToString();
+                    string filePath = fileSave.FileName;
                     txtSaveFilePath.Text = filePath;
                     DataTable dirOutput = FolderActionsObj.ExportDirInfo(mainDirPath);
                     Excel.ApplicationClass excelDoc = new Excel.ApplicationClass();
